@@ -135,7 +135,7 @@ public class Enemy : MovingEnemy {
 					break;
 				case 2:
 					x = 1.74f;
-					y = 1.975f;
+					y = 1.465f;
 					if(TryGetPlay(x,y,out hit)){
 						FirstMoveUp(x,y,out hit,2);
 						firstMoveDone = true;
@@ -162,7 +162,7 @@ public class Enemy : MovingEnemy {
 						firstMoveDone = true;
 						return true;	
 					}
-					y = 1.975f;
+					y = 1.465f;
 					if(FirstMoveUp(x,y,out hit,2)){
 						firstMoveDone = true;
 						return true;	
@@ -362,7 +362,7 @@ public class Enemy : MovingEnemy {
 							return true;
 						}
 					} else {
-						if (MoveEnemyDown (-1.32f, -0.75f, out hit, 2)) {
+						if (MoveEnemyDown (-1.32f, -0.75f, out hit, 1)) {
 							return true;
 						}
 					}

@@ -9,11 +9,7 @@ public class MovingEnemy : MonoBehaviour {
     public LayerMask blockingLayer;
     public LayerMask enemyLayer;
     public LayerMask PlayerLayer;
-    /// <summary>
-    /// Static, so every MovingEnemy shares the Animator of whichever instance ran Start last;
-    /// triggers set here may animate a different enemy.
-    /// </summary>
-    private static Animator animator;
+    private Animator animator;
     private PolygonCollider2D boxCollider;
     private Rigidbody2D rb2d;
     private float inverseMoveTime;

@@ -4,7 +4,7 @@ public class RESETGAMECOUNT : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        // Sets the saved "Score" to 0 each time this object starts.
-        PlayerPrefs.SetInt("Score", 0);
+        // Clears the carried score that GameManager.Start reads, each time this object starts.
+        PlayerPrefs.SetInt("ContScore", 0);
     }
 }
