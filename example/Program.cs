@@ -67,9 +67,10 @@ static class Program
         Print("tut1", "tutorial panel 1");
         Print("tut2", "tutorial panel 2");
         if (GameObject.Find("CanvaGameOver") == null) return;
+        var txtContinue = GameObject.Find("txtContinue");
         Console.WriteLine("GAME OVER | " + GameObject.Find("txtBestScore").GetComponent<Text>().text
-            + "| " + GameObject.Find("txtContinue").GetComponent<Text>().text
-            + (GameObject.Find("txtContinue").GetComponent<Button>().interactable ? "" : " (can't continue)"));
+            + "| " + txtContinue.GetComponent<Text>().text
+            + (txtContinue.GetComponent<Button>().interactable ? "" : " (can't continue)"));
     }
 
     static void Print(string name, string text)

@@ -152,11 +152,14 @@ namespace UnityEngine
             }
         }
 
+        // The enabled colliders of the active objects in the scene.
+        internal static IEnumerable<Collider2D> Colliders() => objects.Where(o => o.activeInHierarchy)
+            .SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled);
+
         // Sends OnTriggerEnter2D to a body's scripts when one of its colliders comes to overlap a trigger.
         static void Contacts()
         {
-            var colliders = objects.Where(o => o.activeInHierarchy)
-                .SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled).ToArray();
+            var colliders = Colliders().ToArray();
             var now = new HashSet<(Collider2D, Collider2D)>();
             foreach (var body in colliders.Where(c => c.GetComponent<Rigidbody2D>() != null))
                 foreach (var trigger in colliders.Where(c => c.isTrigger && c.gameObject != body.gameObject))

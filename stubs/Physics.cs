@@ -46,9 +46,7 @@ namespace UnityEngine
         {
             var hit = new RaycastHit2D();
             float first = float.MaxValue, dx = end.x - start.x, dy = end.y - start.y;
-            var colliders = Host.objects.Where(o => o.activeInHierarchy && (layerMask & 1 << o.layer) != 0)
-                .SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled);
-            foreach (var collider in colliders)
+            foreach (var collider in Host.Colliders().Where(c => (layerMask & 1 << c.gameObject.layer) != 0))
             {
                 Vector2 p = collider.transform.position - (Vector3)start;
                 // The point of the segment closest to the collider's centre.
