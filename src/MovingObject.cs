@@ -19,6 +19,7 @@ public abstract class MovingObject : MonoBehaviour {
     private PolygonCollider2D boxCollider;
     private Rigidbody2D rb2d;
     private float inverseMoveTime;
+    private int moveCount;
     public float moveTime = 0.1f;
     /// <summary>
     /// Alternates on every successful move. An attack onto an enemy only happens when ready is
@@ -249,12 +250,13 @@ public abstract class MovingObject : MonoBehaviour {
 
     /// <summary>
     /// Same frame-by-frame easing as the enemy; a new move can start before this one ends, because
-    /// nothing waits on it.
+    /// nothing waits on it, and then this one stops and the newer one takes over.
     /// </summary>
     protected IEnumerator SmoothMovement(Vector3 end)
     {
+        int move = ++moveCount;
         float sqrRemainingDistance = (transform.position - end).sqrMagnitude;
-        while (sqrRemainingDistance > float.Epsilon)
+        while (sqrRemainingDistance > float.Epsilon && move == moveCount)
         {
             Vector3 newPosition = Vector3.MoveTowards(rb2d.position, end, inverseMoveTime * Time.deltaTime);
             rb2d.MovePosition(newPosition);

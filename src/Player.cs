@@ -21,12 +21,12 @@ public class Player : MovingObject
     }
 
     /// <summary>
-    /// Writes back the score read at Start, so points earned this scene are lost when the object is
-    /// disabled unless something else stores them.
+    /// Keeps the score reached when the object is disabled; the global score, which moves and fruit
+    /// add to, is left as it is.
     /// </summary>
     private void OnDisable()
     {
-        GameManager.instance.Score = score;
+        score = GameManager.instance.Score;
     }
 
     private void Update()

@@ -64,6 +64,12 @@ public class JobTests : Play
         Assert.Equal(20, Manager.Score);
         Assert.Equal(2, Manager.passos);
         Assert.True(Manager.playerTurn);
+        // Two keys in one frame: the later move takes over, so the hero ends on the side it faces.
+        Input.Press(Keypad4);
+        Input.Press(Keypad6);
+        Game.Run(1f);
+        AssertAt(Game.Cell(1, 1), Hero.transform);
+        Assert.True(Hero.transform.localScale.x < 0f);
     }
 
     [Theory]
