@@ -356,7 +356,7 @@ public class Enemy : MovingEnemy {
 							return true;
 						}
 					}
-				} else if(target.position.x < transform.position.x + -0.6f){
+				} else if(target.position.x < transform.position.x - 0.6f){
 					if (target.position.y > transform.position.y) {
 						if (MoveEnemyUp (-1.32f, 0.75f, out hit, 1)) {
 							return true;
