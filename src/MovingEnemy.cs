@@ -27,12 +27,10 @@ public class MovingEnemy : MonoBehaviour {
         // The inspector value is replaced by a fresh AudioSource, so any clip assigned in the
         // editor is ignored.
         sfx_kill = gameObject.AddComponent<AudioSource>();
-        AudioClip clip = (AudioClip)Resources.Load("songs/zombdie");
-        sfx_kill.clip = clip;
+        sfx_kill.clip = (AudioClip)Resources.Load("songs/zombdie");
         sfx_kill.loop = false;
         sfx_endgame = gameObject.AddComponent<AudioSource>();
-        AudioClip clipy = (AudioClip)Resources.Load("songs/gameover");
-        sfx_endgame.clip = clipy;
+        sfx_endgame.clip = (AudioClip)Resources.Load("songs/gameover");
         // Loops so the game-over sound keeps playing after an enemy reaches the hero.
         sfx_endgame.loop = true;
         sfx_endgame.Stop();

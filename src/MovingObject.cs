@@ -34,12 +34,10 @@ public abstract class MovingObject : MonoBehaviour {
         rb2d = GetComponent<Rigidbody2D>();
         inverseMoveTime = 1.5f / moveTime; //tempo vai levar para transição
         sfx_atack = gameObject.AddComponent<AudioSource>();
-        AudioClip clip = (AudioClip) Resources.Load("songs/atack");
-        sfx_atack.clip = clip;
+        sfx_atack.clip = (AudioClip)Resources.Load("songs/atack");
         sfx_atack.loop = false;
         sfx_atack2 = gameObject.AddComponent<AudioSource>();
-        AudioClip clipy = (AudioClip)Resources.Load("songs/atack2");
-        sfx_atack2.clip = clipy;
+        sfx_atack2.clip = (AudioClip)Resources.Load("songs/atack2");
         sfx_atack2.loop = false;
     }
 
