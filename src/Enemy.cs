@@ -81,10 +81,10 @@ public class Enemy : MovingEnemy {
 	/// Takes the ray hit on an enemy, drops it from the turn list first so it gets no more moves,
 	/// then plays the death animation and disables its collider so later rays pass through.
 	/// </summary>
-	public static void EnemyKill(RaycastHit2D pedra){
-		GameManager.instance.RemoveFromList (pedra.collider.gameObject.GetComponent<Enemy> ());
-		pedra.collider.gameObject.GetComponent<Animator>().SetTrigger("die");
-		pedra.collider.gameObject.GetComponent<PolygonCollider2D>().enabled = false;
+	public static void EnemyKill(RaycastHit2D hit){
+		GameManager.instance.RemoveFromList (hit.collider.gameObject.GetComponent<Enemy> ());
+		hit.collider.gameObject.GetComponent<Animator>().SetTrigger("die");
+		hit.collider.gameObject.GetComponent<PolygonCollider2D>().enabled = false;
 	}
 	/// <summary>
 	/// The first call after spawning only sets come and spends the turn, so a new enemy waits one
