@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static UnityEngine.KeyCode;
 
-// The rules that the jobs rest on, where a fault could hide from the job tests.
+// The rules that the game rests on, where a fault could hide from the game tests.
 public class RuleTests : Play
 {
     static string Layer(Component c) => c.GetComponent<SpriteRenderer>().sortingLayerName;

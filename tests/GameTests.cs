@@ -6,8 +6,8 @@ using UnityEngine;
 using Xunit;
 using static UnityEngine.KeyCode;
 
-// One test a job, played through the example's scenes.
-public class JobTests : Play
+// One test for each thing a player does, played through the example's scenes.
+public class GameTests : Play
 {
     [Fact]
     public void LanguageChooserSavesTheChoiceAndOpensItsMenu()
